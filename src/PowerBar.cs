@@ -99,7 +99,7 @@ public class PowerBar : MonoBehaviour
         //if the current shot requires more than one shot then the other shots are made here by repeting the same process of the first shot
         if (NumberOfShots >= 2)
         {
-            for (int i = 0; i < NumberOfShots; i++)
+            for (int i = 1; i < NumberOfShots; i++)
             {
                 Rigidbody2D tempbullet = Instantiate(Projectile, firepoint.position, firepoint.rotation);
                 tempbullet.AddForce((Vector2)dir * power * shotforce);//Add force at an angle to the projectile

@@ -213,13 +213,14 @@ public class TurnTimer : MonoBehaviour
      }//end Skipdead()
 
      /// <summary>
-     /// This path calls nextTurn without nextturnPrep, so timeRemaining carries over unchanged.
+     /// Like the other paths that pass the turn, this one resets the timer first.
      /// </summary>
      public void CheckSkipturn(){
          Setplayercharter();
          if (charter.getSkipTurn()){
              charter.resetSkipTurn();
              Debug.Log("turn Skiped");
+             resetTimer();
              nextTurn();
          }
      }//end CheckSkipTurn()
