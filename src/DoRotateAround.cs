@@ -36,6 +36,10 @@ public class DoRotateAround : MonoBehaviour
     {
         temp();
          angle=pointfire.getFireAngle();
+         // Facing left the aim crosses 180 degrees, where the angle would jump to -180.
+         if (angle<0 && !charter.isfaceingright()){
+             angle+=360;
+         }
          if(Input.GetAxis("Vertical")>0  &&  charter.isturn){
              // Facing left mirrors the model, so the same key needs the opposite rotation
              // direction.

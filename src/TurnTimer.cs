@@ -71,12 +71,13 @@ public class TurnTimer : MonoBehaviour
     {
 
         // A destroyed player compares equal to null. The list is rebuilt from the scene so the
-        // dead drop out, and playerTurnindex is kept. The turn then passes to the next survivor by
-        // position in the new list.
+        // dead drop out; playerTurnindex then holds the survivor that came after the dead one, so
+        // it steps back one and nextTurn hands the turn to that survivor.
         if (playerlist[playerTurnindex] == null){
             playerlist=new List<GameObject>();
             PlayerList();
             resetTimer();
+            playerTurnindex--;
             nextTurn();
         }
            
