@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using TMPro;
 
 public static class Program
