@@ -44,7 +44,7 @@ namespace UnityEngine
             while (starting)
             {
                 starting = false;
-                foreach (MonoBehaviour b in Behaviours())
+                foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
                 {
                     if (!b.started && b.gameObject.activeInHierarchy)
                     {
@@ -81,14 +81,9 @@ namespace UnityEngine
             return active;
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            return new List<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>());
-        }
-
         static void CallAll(string method)
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (b.started && b.gameObject.activeInHierarchy)
                 {
