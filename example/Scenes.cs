@@ -9,6 +9,7 @@ public static class Scenes
     public static int lobbyPlayers = 2;
     public static GameObject[] mechs;
     public static GameObject pilot;
+    public static GameObject popupPrefab;
     public static DammagePopUp popup;
 
     // A fresh launch of the player: prefabs made, the menu (0) and the game (1) registered, the menu loaded.
@@ -78,6 +79,10 @@ public static class Scenes
         spawner.Camera = cam;
         spawner.Map1 = map1;
         spawner.Map2 = map2;
+
+        // The one that the code dealing damage calls; it makes copies of the popup prefab.
+        popup = new GameObject("DamagePopUps").AddComponent<DammagePopUp>();
+        popup.dammagepopup = popupPrefab.transform;
     }
 
     static void MakePrefabs()
@@ -95,11 +100,9 @@ public static class Scenes
         pilot = new GameObject("Charter");
         pilot.AddComponent<Charter>();
         Engine.Prefab(pilot);
-        GameObject pop = new GameObject("DammagePopUp");
-        popup = pop.AddComponent<DammagePopUp>();
-        popup.textMesh = pop.AddComponent<TextMeshPro>();
-        popup.dammagepopup = pop.transform;
-        Engine.Prefab(pop);
+        popupPrefab = new GameObject("DammagePopUp");
+        popupPrefab.AddComponent<DammagePopUp>().textMesh = popupPrefab.AddComponent<TextMeshPro>();
+        Engine.Prefab(popupPrefab);
     }
 
     static GameObject Shot(string name)

@@ -18,13 +18,13 @@ public class DammagePopUp : MonoBehaviour
     }
     /// <summary>
     /// Spawns a copy of dammagepopup yOffsetPos above the player and destroys it after 2 seconds.
-    /// The text goes to this component's textMesh, which setup() must have assigned.
+    /// The text goes to the copy's textMesh.
     /// </summary>
     public void create(float dammage,Transform player){
-        setup(dammage);
         Vector3 pos=new Vector3(player.position.x,player.position.y+yOffsetPos,player.position.z);
         Transform dammagePopUp=Instantiate(dammagepopup,pos,Quaternion.identity);
-        DammagePopUp popUp= dammagepopup.transform.GetComponent<DammagePopUp>();
+        DammagePopUp popUp= dammagePopUp.GetComponent<DammagePopUp>();
+        popUp.setup(dammage);
         Destroy(dammagePopUp.gameObject,2f);
     }//end create
 
