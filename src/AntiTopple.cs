@@ -21,7 +21,7 @@ public class AntiTopple : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		downAngle= firepoint.getAngle(player.position, (Vector2)downPoint.position);
+		downAngle= firepoint.getAngle(player.position, downPoint.position);
 		antiTopple(antiToppleForce, downAngle);
     }
 
@@ -33,7 +33,7 @@ public class AntiTopple : MonoBehaviour
 		Vector3 dir = new Vector3(dirX, dirY, 0); //setup direction of the vector
 		// power is applied in dirX and dirY and again here, so the force grows with its square;
 		// antiToppleForce 3 gives magnitude 9.
-		player.AddForce((Vector2)dir * power); //Add force at an angle to the player
+		player.AddForce(dir * power); //Add force at an angle to the player
 
 	}
 }

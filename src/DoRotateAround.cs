@@ -23,7 +23,7 @@ public class DoRotateAround : MonoBehaviour
     public float rangeOfAim;
     public float testtemp;
     public void temp(){
-        centerAngle=pointfire.getAngle((Vector2)firepoint.transform.position,(Vector2)refrencePoint.transform.position)  ;
+        centerAngle=pointfire.getAngle(firepoint.transform.position,refrencePoint.transform.position)  ;
         // From (0,0) to (1,1) is 45 degrees, so the aim spans centerAngle ±45.
         rangeOfAim =pointfire.getAngle(refp1,refp2) ;
         minAngle=centerAngle-rangeOfAim;

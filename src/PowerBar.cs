@@ -95,14 +95,14 @@ public class PowerBar : MonoBehaviour
         Rigidbody2D temp = Instantiate(Projectile, firepoint.position, firepoint.rotation);
         // power appears in dir and again here, so force = power² × shotforce. Power 10 with
         // shotforce 500 gives 50000.
-        temp.AddForce((Vector2)dir * power * shotforce); //Add force at an angle to the projectile
+        temp.AddForce(dir * power * shotforce); //Add force at an angle to the projectile
         //if the current shot requires more than one shot then the other shots are made here by repeting the same process of the first shot
         if (NumberOfShots >= 2)
         {
             for (int i = 1; i < NumberOfShots; i++)
             {
                 Rigidbody2D tempbullet = Instantiate(Projectile, firepoint.position, firepoint.rotation);
-                tempbullet.AddForce((Vector2)dir * power * shotforce);//Add force at an angle to the projectile
+                tempbullet.AddForce(dir * power * shotforce);//Add force at an angle to the projectile
             }
         }
 

@@ -30,16 +30,16 @@ public class firePoint : MonoBehaviour
 	}//end getFireAngle()
 	private void start()
 	{
-		Taimpoint = (Vector2)firepoint.transform.position;//target aimpoint position a vector 2
-		Tfirepoint = (Vector2)aimIndicator.transform.position;//initialization of the fire point vec 2
+		Taimpoint = firepoint.transform.position;//target aimpoint position a vector 2
+		Tfirepoint = aimIndicator.transform.position;//initialization of the fire point vec 2
 		fireAngle = getAngle(Tfirepoint, Taimpoint);//launches a angle function for the angle between the points
 	}//end start()
 	 //Update is called once per frame
 	private void Update()
 	{
 		//gets the angle ebtween the firepoint and the aimpoint which is the x and y location on the players own screen
-		Taimpoint = (Vector2)firepoint.transform.position;//target aimpoint position a vector 2
-		Tfirepoint = (Vector2)aimIndicator.transform.position;//initialization of the fire point vec 2
+		Taimpoint = firepoint.transform.position;//target aimpoint position a vector 2
+		Tfirepoint = aimIndicator.transform.position;//initialization of the fire point vec 2
 		// Scripts reading fireAngle in their own Update may see last frame's value, depending on
 		// script order.
 		fireAngle = getAngle(Taimpoint, Tfirepoint);//launches a angle function for the angle between the two points
