@@ -7,7 +7,6 @@ using UnityEngine;
 public class DoRotateAround : MonoBehaviour
 {
     public float speed;
-    float Nspeed;
     public Transform target;
     public float maxAngle;
     public float minAngle;
@@ -22,7 +21,7 @@ public class DoRotateAround : MonoBehaviour
     public float centerAngle;
     public float rangeOfAim;
     public float testtemp;
-    public void temp(){
+    public void updateAimRange(){
         centerAngle=pointfire.getAngle(firepoint.transform.position,refrencePoint.transform.position)  ;
         // From (0,0) to (1,1) is 45 degrees, so the aim spans centerAngle ±45.
         rangeOfAim =pointfire.getAngle(refp1,refp2) ;
@@ -34,7 +33,7 @@ public class DoRotateAround : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        temp();
+        updateAimRange();
          angle=pointfire.getFireAngle();
          // Facing left the aim crosses 180 degrees, where the angle would jump to -180.
          if (angle<0 && !charter.isfaceingright()){
@@ -48,16 +47,14 @@ public class DoRotateAround : MonoBehaviour
                      transform.RotateAround(target.position, zAxis, speed);
                  }
              }else if (angle>minAngle){
-                 Nspeed = speed*-1;
-                 transform.RotateAround(target.position, zAxis, Nspeed);
+                 transform.RotateAround(target.position, zAxis, -speed);
              }
              
          }
          if(Input.GetAxis("Vertical")<0  &&  charter.isturn){
             if(charter.isfaceingright()){
                 if (angle>minAngle){
-                    Nspeed = speed*-1;
-                    transform.RotateAround(target.position, zAxis, Nspeed);
+                    transform.RotateAround(target.position, zAxis, -speed);
                 }
             }else if(angle<maxAngle && angle>0){
                 transform.RotateAround(target.position, zAxis, speed);
