@@ -13,8 +13,8 @@ public class firePoint : MonoBehaviour
 	public GameObject aimIndicator;
 
 	public float fireAngle;
-	private Vector2 Taimpoint;
-	private Vector2 Tfirepoint;
+	private Vector2 firepointPos;
+	private Vector2 aimIndicatorPos;
     
 	//function for getting an angle between 2 points on the unity screen
 	public float getAngle(Vector2 me, Vector2 target)
@@ -30,18 +30,18 @@ public class firePoint : MonoBehaviour
 	}//end getFireAngle()
 	private void start()
 	{
-		Taimpoint = firepoint.transform.position;//target aimpoint position a vector 2
-		Tfirepoint = aimIndicator.transform.position;//initialization of the fire point vec 2
-		fireAngle = getAngle(Tfirepoint, Taimpoint);//launches a angle function for the angle between the points
+		firepointPos = firepoint.transform.position;//firepoint position as a vector 2
+		aimIndicatorPos = aimIndicator.transform.position;//aim indicator position as a vector 2
+		fireAngle = getAngle(aimIndicatorPos, firepointPos);//launches a angle function for the angle between the points
 	}//end start()
 	 //Update is called once per frame
 	private void Update()
 	{
 		//gets the angle ebtween the firepoint and the aimpoint which is the x and y location on the players own screen
-		Taimpoint = firepoint.transform.position;//target aimpoint position a vector 2
-		Tfirepoint = aimIndicator.transform.position;//initialization of the fire point vec 2
+		firepointPos = firepoint.transform.position;//firepoint position as a vector 2
+		aimIndicatorPos = aimIndicator.transform.position;//aim indicator position as a vector 2
 		// Scripts reading fireAngle in their own Update may see last frame's value, depending on
 		// script order.
-		fireAngle = getAngle(Taimpoint, Tfirepoint);//launches a angle function for the angle between the two points
+		fireAngle = getAngle(firepointPos, aimIndicatorPos);//launches a angle function for the angle between the two points
 	}//end update()
 }//end class
