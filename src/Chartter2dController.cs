@@ -104,7 +104,7 @@ public class Chartter2dController : MonoBehaviour
         delay = Delay;
     }//end setDelay()
 
-    public float getDelay()//returns the insetDelaytentedtime to wait to take their turn
+    public float getDelay()//returns the intended time to wait to take their turn
     {
         return delay;
     }//End getDeley()
